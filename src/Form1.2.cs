@@ -221,7 +221,7 @@ namespace EleInvoicePrint
                         try
                         {
                             newFileName = gfmc_home_cb.Text.Trim() + DateTime.Now.ToString("yyMMddHHmm") + "第" + SamePageCnt.ToString() + "页(未税总额" + sumBhsAmount.ToString("0.00") + "元&含税总额" + sumHsAmount.ToString("0.00") + "元).xml";
-                            xmlDoc.Save(xmlSavePath + "\\" + newFileName);
+                            xmlDoc.Save(System.IO.Path.Combine(xmlSavePath, newFileName));
                         }
                         catch (Exception ep)
                         {
@@ -312,7 +312,7 @@ namespace EleInvoicePrint
             {
                 SamePageCnt++;
                 newFileName = gfmc_home_cb.Text.Trim() + DateTime.Now.ToString("yyMMddHHmm") + "第" + SamePageCnt.ToString() + "页(未税总额" + sumBhsAmount.ToString("0.00") + "元&含税总额" + sumHsAmount.ToString("0.00") + "元).xml";
-                xmlDoc.Save(xmlSavePath + "\\" + newFileName);
+                xmlDoc.Save(System.IO.Path.Combine(xmlSavePath, newFileName));
             }
             catch (Exception ep)
             {

@@ -206,7 +206,7 @@ namespace EleInvoicePrint
 				try
 				{
 					string exp_file_name = "购方信息.xls";
-					if(exphelper.ExportToExcel(expPath + "\\" + exp_file_name))
+					if(exphelper.ExportToExcel(Path.Combine(expPath, exp_file_name)))
 					{
 						MessageBox.Show("导出成功！","提示", 
 				                MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -834,7 +834,7 @@ namespace EleInvoicePrint
 			}
 			string content = string.Empty;
 			StreamWriter queryResultWriter 
-			        = new StreamWriter(expPath + "\\税收编码.txt", 
+			        = new StreamWriter(Path.Combine(expPath, "税收编码.txt"), 
 			                           false);
 			DataSet userProdCodeRecord = new DataSet();
 			try
@@ -1004,6 +1004,14 @@ namespace EleInvoicePrint
 		                               System.ComponentModel.ProgressChangedEventArgs e)
 		{
 			toolStripProgressBar1.Value = e.ProgressPercentage;
+		}
+
+		public void ManCheckListCompleted(object sender,
+		                               System.ComponentModel.RunWorkerCompletedEventArgs e)
+		{
+			toolStripProgressBar1.Visible = false;
+			ImportExcelFileBtm.Enabled = true;
+			fNeedCheckAgin = false;
 		}
 		#endregion
 	}

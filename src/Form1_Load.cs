@@ -304,6 +304,7 @@ namespace EleInvoicePrint
                     CpuSecurForGhostTool = MacSecurForGhostTool;
                 }                
                 Form1.KeyType = KEY_TYPE.PC_HW;
+                machineCode_tb.Text = CpuSecurForGhostTool;
                 Form1.fExistAuthMsg = false;
                 EncryptHelper en1 = new EncryptHelper();
                 //校验授权信息
@@ -321,7 +322,7 @@ namespace EleInvoicePrint
                 string mAuthDateMsg = ReadReg(RegPath, "AuthMsg");
                 if (!mAuthDateMsg.Equals(string.Empty)) {
                     string[] getAuthVals = rsaHelper.RSACrypt.decryptData(mAuthDateMsg, Form1.privatekey, "UTF-8").Split(',');
-                    if (getAuthVals[2].Equals(Form1.SoftType.InvoExcel2XmlCpu)) {
+                    if (getAuthVals.Length > 2 && getAuthVals[2].Equals(Form1.SoftType.InvoExcel2XmlCpu)) {
                         if (getAuthVals[1].Contains(CpuSecurForGhostTool))
                         {
                             Form1.fExistAuthMsg = true;
