@@ -404,7 +404,7 @@ namespace EleInvoicePrint
                     fpqd_PreviewDGV.Rows[i].Cells[5].Style.BackColor = System.Drawing.Color.Yellow;
                     fpqd_PreviewDGV.Rows[i].Selected = true;
                 }
-                else
+                else if (isNumberic(fpqd_PreviewDGV.Rows[i].Cells[5].Value.ToString().Trim()))  //金额无效时保留红色
                 {
                     fpqd_PreviewDGV.Rows[i].Cells[5].Style.BackColor = System.Drawing.Color.White;
                 }

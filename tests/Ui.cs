@@ -100,7 +100,7 @@ namespace EleInvoicePrint.Tests
         }
 
         /// <summary>Clicks a button on its tab page, answering the dialogs it opens.</summary>
-        public static void Click(this Form1 form, string button, params string[] texts)
+        public static void Press(this Form1 form, string button, params string[] texts)
         {
             Answer(texts);
             Button b = form.C<Button>(button);
@@ -146,6 +146,7 @@ namespace EleInvoicePrint.Tests
                 if (common is FolderBrowserDialog && answer != null)
                 {
                     ((FolderBrowserDialog)common).SelectedPath = answer;
+                    button = "OK";
                 }
                 else if (common is FileDialog && answer != null)
                 {
