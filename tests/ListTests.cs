@@ -21,6 +21,7 @@ namespace EleInvoicePrint.Tests
         {
             Form1 form = Ui.Open();
             form.C<ComboBox>("ColNoCB_fpxeHs").Text = limit;
+            Ui.Pump(700);   // the limit is saved by timer1, which marks a loaded list for a new check
             form.Press("ImportExcelFileBtm", file);
             Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
             return form;
