@@ -443,7 +443,7 @@ namespace EleInvoicePrint
 				button57.Enabled = false;
 				InputUserProdCodeBgWorker.WorkerSupportsCancellation = true;
 				InputUserProdCodeBgWorker.WorkerReportsProgress = true;
-				InputUserProdCodeBgWorker.DoWork += InputUserProdCodeDoWork;
+				InputUserProdCodeBgWorker.DoWork += OnUiThread(InputUserProdCodeDoWork);
 				InputUserProdCodeBgWorker.ProgressChanged += InputUserProdCodeProgressChanged;
 				InputUserProdCodeBgWorker.RunWorkerCompleted += InputUserProdCodeCompleted;
 				InputUserProdCodeBgWorker.RunWorkerAsync(userProdCodeFileFullName);
@@ -985,7 +985,7 @@ namespace EleInvoicePrint
 		    	ImportExcelFileBtm.Enabled = false;
 		        bw.WorkerSupportsCancellation = true;
 		        bw.WorkerReportsProgress = true;
-		        bw.DoWork += ManCheckListDoWork;
+		        bw.DoWork += OnUiThread(ManCheckListDoWork);
 		        bw.ProgressChanged += ManCheckListProgressChanged;
 		        bw.RunWorkerCompleted += ManCheckListCompleted;
 		        bw.RunWorkerAsync(bw);

@@ -72,6 +72,12 @@ namespace EleInvoicePrint
             InitializeComponent();
         }
 
+        //Mono 的 WinForms（libgdiplus）不能在两个线程中同时排版和绘制控件，后台任务中操作界面的部分交给界面线程执行
+        private DoWorkEventHandler OnUiThread(DoWorkEventHandler work)
+        {
+            return (sender, e) => Invoke(work, sender, e);
+        }
+
         //选择文件夹，取消时返回空串
         private string SelectPath(string description)
         {
@@ -229,7 +235,7 @@ namespace EleInvoicePrint
             ImportExcelFileBtm.Enabled = false;
             InputExcelListBgWorker.WorkerSupportsCancellation = true;
             InputExcelListBgWorker.WorkerReportsProgress = true;
-            InputExcelListBgWorker.DoWork += InputExcelDoWork;
+            InputExcelListBgWorker.DoWork += OnUiThread(InputExcelDoWork);
             InputExcelListBgWorker.ProgressChanged += InputExcelListProgressChanged;
             InputExcelListBgWorker.RunWorkerCompleted += InputExcelListCompleted;
             InputExcelListBgWorker.RunWorkerAsync(fileName);
