@@ -17,13 +17,19 @@ namespace EleInvoicePrint.Tests
             return new[] { name, spec, "个", qty, price, amount, rate, code, "", "", "", "", "" };
         }
 
+        /// <summary>Presses a list button (import, check) and waits for its background job.</summary>
+        static void Run(Form1 form, string button, params string[] answers)
+        {
+            form.Press(button, answers);
+            Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+        }
+
         static Form1 Imported(string file, string limit = "99999.99")
         {
             Form1 form = Ui.Open();
             form.C<ComboBox>("ColNoCB_fpxeHs").Text = limit;
             Ui.Pump(700);   // the limit is saved by timer1, which marks a loaded list for a new check
-            form.Press("ImportExcelFileBtm", file);
-            Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+            Run(form, "ImportExcelFileBtm", file);
             return form;
         }
 
@@ -45,8 +51,7 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal("已导入3条数据！不含税188.50元；含税206.00元；税额17.50元", form.C<ToolStripStatusLabel>("toolStripStatusLabel5").Text);
 
                 form.C<ComboBox>("ColNoCB_fpxeHs").Text = "";
-                form.Press("ImportExcelFileBtm", Ui.Excel("short.xlsx", Head.Skip(1).ToArray(), Line("a", "", "1", "1", "1", "0.13", "").Skip(1).ToArray()));
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "ImportExcelFileBtm", Ui.Excel("short.xlsx", Head.Skip(1).ToArray(), Line("a", "", "1", "1", "1", "0.13", "").Skip(1).ToArray()));
                 Assert.Contains("应该有13列，实际Excel中是12列", Ui.Shown.Last());
             });
         }
@@ -64,8 +69,7 @@ namespace EleInvoicePrint.Tests
                 form.C<ComboBox>("ColNoCB_fpxeHs").Text = "99999.99";
                 string file = Ui.Excel("user.xlsx", new[] { "序号", "品名", "数量", "单价", "金额", "税率" },
                     new[] { "1", "螺栓套", "2", "5.65", "11.3", "0.13" }, new[] { "2", "垫片", "1", "1", "1", "0.13" });
-                form.Press("ImportExcelFileBtm", file, "Retry");
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "ImportExcelFileBtm", file, "Retry");
                 DataGridView grid = form.C<DataGridView>("fpqd_PreviewDGV");
                 Assert.Equal(8, grid.ColumnCount);
                 Assert.Equal(new object[] { "螺栓套", "", "", "2", "5.65", "11.3", "0.13", "10903100299" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
@@ -74,8 +78,7 @@ namespace EleInvoicePrint.Tests
                 Assert.Contains("成功导入2条数据", Ui.Shown.Last());
 
                 form.C<ComboBox>("ColNoCB_ssflbm").Text = "H";
-                form.Press("ImportExcelFileBtm", file);
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "ImportExcelFileBtm", file);
                 Assert.Contains("软件设定的列号最大为“ H”，实际导入的Excle文件只有“F”列", Ui.Shown.Last());
             });
         }
@@ -108,8 +111,7 @@ namespace EleInvoicePrint.Tests
                 DataGridView grid = form.C<DataGridView>("fpqd_PreviewDGV");
                 grid.Rows[0].Cells[0].Value = "螺栓套";
                 grid.Rows[0].Cells[1].Value = "Q235U型";
-                form.Press("button7", "Cancel");
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "button7", "Cancel");
                 Assert.Equal("10903100299", grid.Rows[0].Cells[7].Value);
                 Assert.Equal(Color.White, grid.Rows[0].Cells[7].Style.BackColor);
                 Assert.Equal(Color.Red, grid.Rows[1].Cells[5].Style.BackColor);
@@ -120,8 +122,7 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(Color.Red, grid.Rows[3].Cells[7].Style.BackColor);
 
                 grid.Rows[2].Cells[0].Value = " ";
-                form.Press("button7");
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "button7");
                 Assert.Equal("第3行商品名称未填写！\r\n", Ui.Shown.Last());
                 Assert.Equal(Color.Red, grid.Rows[2].Cells[0].Style.BackColor);
             });
@@ -141,15 +142,13 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal(Color.Red, grid.Rows[1].Cells[5].Style.BackColor);
 
                 grid.Rows[1].Cells[3].Value = "1";
-                form.Press("button7");
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "button7");
                 Assert.Equal(Color.White, grid.Rows[0].Cells[6].Style.BackColor);
                 Assert.Equal(Color.White, grid.Rows[1].Cells[6].Style.BackColor);
                 Assert.Equal(Color.Red, grid.Rows[2].Cells[6].Style.BackColor);
 
                 grid.Rows[0].Cells[5].Value = "-1";
-                form.Press("button7");
-                Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+                Run(form, "button7");
                 Assert.Equal("首行的商品金额不能为负数", Ui.Shown.Last());
             });
         }
