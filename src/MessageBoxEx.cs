@@ -25,7 +25,7 @@ namespace MessageBoxExHelper
             {
                 box.Text = caption;
                 box.FormBorderStyle = FormBorderStyle.FixedDialog;
-                box.StartPosition = FormStartPosition.CenterParent;
+                box.StartPosition = FormStartPosition.CenterScreen;
                 box.MinimizeBox = false;
                 box.MaximizeBox = false;
                 box.ShowInTaskbar = false;
