@@ -230,7 +230,6 @@ namespace EleInvoicePrint
             {
                 return;
             }
-            Control.CheckForIllegalCrossThreadCalls = false;
             InputExcelListBgWorker = new BackgroundWorker();
             ImportExcelFileBtm.Enabled = false;
             InputExcelListBgWorker.WorkerSupportsCancellation = true;
