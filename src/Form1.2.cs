@@ -55,6 +55,8 @@ namespace EleInvoicePrint
                 else
                 {
                     fNeedCheckAgin = false;
+                    ExeCheckListOp();       //立即执行检查，检查后请再次转换
+                    return;
                 }
             }
             if (gfmc_home_cb.Text.Trim().Equals(string.Empty))
@@ -135,6 +137,10 @@ namespace EleInvoicePrint
                     {
                         slvNumStr = slvStr.Substring(0, slvStr.Length - 1);
                     }
+                    else
+                    {
+                        slvNumStr = slvStr;
+                    }
                     decimal.TryParse(slvNumStr, out dSlv);
                     dSlv /= 100;
                 }
@@ -214,7 +220,7 @@ namespace EleInvoicePrint
                     }
 
                     //当选择了，不附加销货清单时，达到八行就需要重新生成清单
-                    if (fpxeBhs > dXeLimit || (SelNoList_RB.Checked && RowCnt == 8))
+                    if (RowCnt > 0 && (fpxeBhs > dXeLimit || (SelNoList_RB.Checked && RowCnt == 8)))
                     {
                         RowCnt = 0; IdRowCnt = i; ++SamePageCnt;
 
@@ -225,7 +231,9 @@ namespace EleInvoicePrint
                         }
                         catch (Exception ep)
                         {
-                            Console.WriteLine(ep.Message);
+                            MessageBox.Show("发票文件保存失败！\r\n" + ep.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                            toolStripProgressBar1.Visible = false;
+                            return;
                         }
 
                         sumHsAmount = 0.0M; sumBhsAmount = 0.0M; fpxeBhs = 0.0M;
@@ -316,7 +324,9 @@ namespace EleInvoicePrint
             }
             catch (Exception ep)
             {
-                Console.WriteLine(ep.Message);
+                MessageBox.Show("发票文件保存失败！\r\n" + ep.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                toolStripProgressBar1.Visible = false;
+                return;
             }
             MessageBox.Show("发票清单转换成功！" + "\r\n共" + SamePageCnt.ToString() + "份文件\r\n本软件仅提供数据格式转换功能，导入开票软件后请注意核对发票所有内容！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Information);
             toolStripStatusLabel5.Text = "清单转换成功，共" + SamePageCnt.ToString() + "份文件";

@@ -41,12 +41,14 @@ namespace EleInvoicePrint
             {
                 MessageBox.Show("导入失败\r\n" + ex.Message, "导入提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.toolStripStatusLabel5.Text = "导入失败！";
+                EleExcel.Dispose();
                 return;
             }
             if (dtFpQd == null)
             {
                 MessageBox.Show("未导入有效数据！", "导入提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.toolStripStatusLabel5.Text = "未导入有效数据！";
+                EleExcel.Dispose();
                 return;
             }
             string titleMsg = "(含税)";
@@ -259,6 +261,7 @@ namespace EleInvoicePrint
             if (SelSingleSlv_cb.Checked && sltStr.Length > 0)     //如果软件强制统一税率,且为征、减免税税率
             {
                 if (sltStr.Contains("%")) sltStr2 = sltStr.Substring(0, sltStr.Length - 1);
+                else sltStr2 = sltStr;
                 decimal.TryParse(sltStr2, out TaxLv);
                 TaxLv = TaxLv / 100;
             }
@@ -271,6 +274,7 @@ namespace EleInvoicePrint
                     ErrorMarkFlg = true;
                     fpqd_PreviewDGV.Rows[i].Cells[0].Style.BackColor = System.Drawing.Color.Red;
                     MessageBox.Show("第" + (i + 1).ToString() + "行商品名称未填写！\r\n", "提示", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    fListExsitErr = true;
                     return;
                 }
                 else
@@ -315,6 +319,7 @@ namespace EleInvoicePrint
                             fpqd_PreviewDGV.Rows[i].Cells[5].Style.BackColor = System.Drawing.Color.Red;
                             this.toolStripStatusLabel5.Text = "";
                             toolStripProgressBar1.Visible = false;
+                            fListExsitErr = true;
                             return;
                         }
                         //金额为负数的表示折扣行,判断折扣行前一行是否将要折扣的商品名称、数量、单价等正确
@@ -339,6 +344,7 @@ namespace EleInvoicePrint
                             fpqd_PreviewDGV.Rows[i].Cells[5].Style.BackColor = System.Drawing.Color.Red;
                             this.toolStripStatusLabel5.Text = "";
                             toolStripProgressBar1.Visible = false;
+                            fListExsitErr = true;
                             return;
                         }
                     }

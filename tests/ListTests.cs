@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
 using Xunit;
@@ -22,6 +23,15 @@ namespace EleInvoicePrint.Tests
         {
             form.Press(button, answers);
             Ui.WaitFor(() => form.C<Button>("ImportExcelFileBtm").Enabled);
+        }
+
+        /// <summary>Types a new invoice limit: timer1 saves it and marks a loaded list of more than one line for a new check.</summary>
+        static void TypeLimit(Form1 form, string limit)
+        {
+            ComboBox box = form.C<ComboBox>("ColNoCB_fpxeHs");
+            box.Text = limit;
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) });
+            Ui.Pump(700);
         }
 
         static Form1 Imported(string file, string limit = "99999.99")
@@ -140,6 +150,9 @@ namespace EleInvoicePrint.Tests
                 DataGridView grid = form.C<DataGridView>("fpqd_PreviewDGV");
                 Assert.NotNull(Ui.Last("表示当前行为折扣行"));
                 Assert.Equal(Color.Red, grid.Rows[1].Cells[5].Style.BackColor);
+                form.C<TextBox>("textBox53").Text = "33.0";
+                form.Press("Conv2XmlBtm", "Cancel");
+                Assert.StartsWith("清单中存在错误内容或格式", Ui.Shown.Last());
 
                 grid.Rows[1].Cells[3].Value = "1";
                 Run(form, "button7");
@@ -188,6 +201,34 @@ namespace EleInvoicePrint.Tests
                 Assert.Equal("50.00", lines[1].SelectSingleNode("Je").InnerText);
                 Assert.Equal(1, docs[1].SelectNodes("Kp/Fpxx/Fpsj/Fp/Spxx/Sph").Count);
                 Assert.Single(Directory.GetFiles(Path.Combine(Ui.Temp, "xml"), "*第1页(未税总额150.00元&含税总额169.50元).xml"));
+
+                TypeLimit(form, "99");
+                Run(form, "Conv2XmlBtm", "OK");
+                Assert.Equal(Color.Yellow, form.C<DataGridView>("fpqd_PreviewDGV").Rows[0].Cells[5].Style.BackColor);
+                Assert.Equal(2, Directory.GetFiles(Path.Combine(Ui.Temp, "xml")).Length);
+            });
+        }
+
+        [Fact]
+        public void ConvertPutsALoneLineOverTheLimitOnItsOwnPageAndStopsWhenAFileCannotBeSaved()
+        {
+            Ui.Run(() =>
+            {
+                string[] line = Line("垫片", "M8", "1", "113", "113", "0.13", "1090");
+                Form1 form = Imported(Ui.Excel("one.xls", Head, line));
+                TypeLimit(form, "50");   // a one-line list is not marked for a new check
+                Assert.Single(Converted(form, "OK"));
+                Assert.Contains("共1份文件", Ui.Shown.Last());
+
+                form.C<ComboBox>("gfmc_home_cb").Text = "甲/乙";
+                form.Press("Conv2XmlBtm", "OK", Ui.Temp);
+                Assert.StartsWith("发票文件保存失败！", Ui.Shown.Last());
+
+                TypeLimit(form, "150");
+                Run(form, "ImportExcelFileBtm", Ui.Excel("two.xls", Head, line, line));
+                form.C<ComboBox>("gfmc_home_cb").Text = "甲/乙";
+                form.Press("Conv2XmlBtm", "OK", Ui.Temp);
+                Assert.StartsWith("发票文件保存失败！", Ui.Shown.Last());
             });
         }
 
