@@ -391,7 +391,7 @@ namespace EleInvoicePrint
             AccessMultItems item = new AccessMultItems();
             item.name = "gfmc";
             item.val = gfmc_home_cb.Text.Trim();
-            item.fFuzzyQuery = true;          //模糊查询
+            item.fFuzzyQuery = false;          //精确查询
             dsInfo = myAccess.MultCondGetTabRecord(InvoConfDbFullName, DbPsw, "gfxx", new AccessMultItems[] { item });
             if (dsInfo != null)
             {
@@ -751,6 +751,10 @@ namespace EleInvoicePrint
                     gfmc_home_cb.Items.Remove(dataGridView4.SelectedRows[0].Cells[1].Value.ToString());
                     dataGridView4.Rows.RemoveAt(dataGridView4.SelectedRows[0].Index);
                     succDelRowCnt++;
+                }
+                else
+                {
+                    dataGridView4.SelectedRows[0].Selected = false;
                 }
             }
             if (succDelRowCnt > 0)

@@ -42,6 +42,13 @@ namespace EleInvoicePrint.Tests
                 form.C<ComboBox>("gfmc_home_cb").SelectedItem = "pelralio";
                 Assert.Equal("fy", jp.Text);
                 Assert.Equal("91000000000000000X", form.C<TextBox>("gfsh_home_tb").Text);
+
+                Fill(form, "textBox66", "jf", "textBox65", "甲公司分部", "textBox63", "9201");
+                form.Press("button54");
+                Fill(form, "textBox66", "jg", "textBox65", "甲公司", "textBox63", "9202");
+                form.Press("button54");
+                form.C<ComboBox>("gfmc_home_cb").SelectedItem = "甲公司";
+                Assert.Equal("9202", form.C<TextBox>("gfsh_home_tb").Text);
             });
         }
 
