@@ -385,6 +385,10 @@ namespace EleInvoicePrint
 					dataGridView6.Rows.RemoveAt(dataGridView6.SelectedRows[0].Index);
 					deleteCounter++;
 				}
+				else
+				{
+					dataGridView6.SelectedRows[0].Selected = false;
+				}
 			}
 			if(deleteCounter > 0)
 			{
@@ -503,6 +507,7 @@ namespace EleInvoicePrint
 		    	userProdCodeVal[1].name = "ggxh";
 		    	userProdCodeVal[2].name = "ssbm";
 		    	this.toolStripProgressBar1.Maximum = userProdCodeStreamReader.ReadToEnd().Split('\n').Length;
+			    userProdCodeStreamReader.Close();
 			    userProdCodeStreamReader = new StreamReader(userProdCodeFileFullName,
 			         		FileEncoding.EncodingType.GetType(userProdCodeFileFullName));
 			    string nextRow = string.Empty;
@@ -558,6 +563,7 @@ namespace EleInvoicePrint
 				    	}
 					}
 				}
+				userProdCodeStreamReader.Close();
     		}
     		else if(Path.GetExtension(userProdCodeFileFullName).Trim().ToLower() == ".xml")//xml商品编码
     		{
@@ -578,6 +584,7 @@ namespace EleInvoicePrint
 						InputUserProdCodeBgWorker.ReportProgress(rowNum, null);
 					    XmlNode xn = xnList.Item(rowNum);
 					    string attrName = string.Empty;
+					    prodName = string.Empty; prodType = string.Empty; taxCode = string.Empty; prodNum = string.Empty;
 		
 					    for (int i = 0; i < xn.Attributes.Count; i++)
 					    {

@@ -178,11 +178,12 @@ namespace EleInvoicePrint.Tests
                     + "02~~螺栓套~~~~~~0.13~~Q235U型~~个~~~~~~~~~~1090310029900000000~~~~~~~~~~33.0\r\n", Encoding.GetEncoding(936));
                 ImportCodes(form, txt);
                 Assert.Equal(new[] { "成功导入1条数据！", "Excel表中有1条数据与系统中数据重复，无法导入！" }, Ui.Shown.Skip(Ui.Shown.Count - 2));
+                using (new FileStream(txt, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
 
                 string xml = Path.Combine(Ui.Temp, "codes.xml");
-                File.WriteAllText(xml, "<Data><SPXX><Row MC=\"垫圈\" GGXH=\"M6\" SPFLBM=\"10903100200000000001\" SL=\"0.13\"/><Row MC=\"螺栓套\" GGXH=\"Q235U型\" SPFLBM=\"1090\"/></SPXX></Data>");
+                File.WriteAllText(xml, "<Data><SPXX><Row MC=\"垫圈\" GGXH=\"M6\" SPFLBM=\"10903100200000000001\" SL=\"0.13\"/><Row MC=\"螺栓套\" GGXH=\"Q235U型\" SPFLBM=\"1090\"/><Row MC=\"垫板\" SPFLBM=\"1090\"/></SPXX></Data>");
                 ImportCodes(form, xml);
-                Assert.Equal(new[] { "成功导入1条数据！", "Excel表中有1条数据与系统中数据重复，无法导入！" }, Ui.Shown.Skip(Ui.Shown.Count - 2));
+                Assert.Equal(new[] { "成功导入2条数据！", "Excel表中有1条数据与系统中数据重复，无法导入！" }, Ui.Shown.Skip(Ui.Shown.Count - 2));
 
                 string[] head = { "编码", "名称", "规格", "单位", "单价", "含税", "税率", "税收编码" };
                 ImportCodes(form, Ui.Excel("bad.xls", head.Reverse().ToArray(), head));
@@ -194,9 +195,10 @@ namespace EleInvoicePrint.Tests
                 string[] lines = File.ReadAllLines(Path.Combine(Ui.Temp, "税收编码.txt"));
                 Assert.StartsWith("//编码,名称", lines[0]);
                 Assert.Equal(",垫圈,,,,M6,,,,,,1090310020000000000,,,,,编码版本号", lines[3]);
-                Assert.Equal(5, lines.Count(l => l.Length > 0));
+                Assert.Contains(lines, l => l.StartsWith(",垫板,,,,,"));
+                Assert.Equal(6, lines.Count(l => l.Length > 0));
                 ImportCodes(form, Path.Combine(Ui.Temp, "税收编码.txt"));
-                Assert.Equal("Excel表中有4条数据与系统中数据重复，无法导入！", Ui.Shown.Last());
+                Assert.Equal("Excel表中有5条数据与系统中数据重复，无法导入！", Ui.Shown.Last());
             });
         }
     }
