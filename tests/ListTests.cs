@@ -37,8 +37,7 @@ namespace EleInvoicePrint.Tests
         static Form1 Imported(string file, string limit = "99999.99")
         {
             Form1 form = Ui.Open();
-            form.C<ComboBox>("ColNoCB_fpxeHs").Text = limit;
-            Ui.Pump(700);   // the limit is saved by timer1, which marks a loaded list for a new check
+            TypeLimit(form, limit);
             Run(form, "ImportExcelFileBtm", file);
             return form;
         }
