@@ -95,7 +95,7 @@ namespace ExcelHelper
         /// <summary>
         /// 设置列宽（字符数）
         /// </summary>
-        public void SetCollumWdith(int col, int width)
+        public void SetColumnWidth(int col, int width)
         {
             osheet.SetColumnWidth(col, width * 256);
         }

@@ -288,7 +288,7 @@ namespace EleInvoicePrint
             for (int i = 0; i < heads.Length; i++)
             {
                 exphelper.SetValue(0, i, heads[i], headStyle);
-                exphelper.SetCollumWdith(i, 14);
+                exphelper.SetColumnWidth(i, 14);
             }
             try
             {

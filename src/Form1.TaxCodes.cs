@@ -186,15 +186,15 @@ namespace EleInvoicePrint
 				}
 				
 				exphelper.SetValue(0,0,"购方简拼",zwkStyle);
-				exphelper.SetCollumWdith(0,14);
+				exphelper.SetColumnWidth(0,14);
 				exphelper.SetValue(0,1,"购方名称",zwkStyle);
-				exphelper.SetCollumWdith(1,14);
+				exphelper.SetColumnWidth(1,14);
 				exphelper.SetValue(0,2,"购方税号",zwkStyle);
-				exphelper.SetCollumWdith(2,16);
+				exphelper.SetColumnWidth(2,16);
 				exphelper.SetValue(0,3,"购方银行账号",zwkStyle);
-				exphelper.SetCollumWdith(3,16);
+				exphelper.SetColumnWidth(3,16);
 				exphelper.SetValue(0,4,"购方地址电话",zwkStyle);
-				exphelper.SetCollumWdith(4,18);
+				exphelper.SetColumnWidth(4,18);
 				for (int i = 0; i < fpMsgSet.Tables[0].Rows.Count; i++)
 				{
 					exphelper.SetValue((i+1), 0, fpMsgSet.Tables[0].Rows[i][0].ToString(), zwkStyle);
