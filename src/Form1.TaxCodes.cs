@@ -233,7 +233,7 @@ namespace EleInvoicePrint
 			UserProdCodeOpTips.Visible = true;
 		}
 		
-		private void StopUserProdCodeOpeTis()
+		private void StopUserProdCodeOpTip()
 		{
 			UserProdCodeOpTips.Visible = false;
 		}
@@ -309,7 +309,7 @@ namespace EleInvoicePrint
 				userProdCodeRecordSet.Dispose();
 			}
 			userProdCodeAccessHelper = null;
-			StopUserProdCodeOpeTis();
+			StopUserProdCodeOpTip();
 		}
 		
 		/// <summary>
@@ -342,7 +342,7 @@ namespace EleInvoicePrint
 			    				"提示", 
 			    				MessageBoxButtons.OK,
 			    				MessageBoxIcon.Error);
-				StopUserProdCodeOpeTis();
+				StopUserProdCodeOpTip();
 				return;
 			}
 			if(dataGridView6.SelectedRows.Count == 0)
@@ -351,7 +351,7 @@ namespace EleInvoicePrint
 			    				"提示", 
 			    				MessageBoxButtons.OK,
 			    				MessageBoxIcon.Error);	
-				StopUserProdCodeOpeTis();
+				StopUserProdCodeOpTip();
 				return;
 			}
 			if(MessageBox.Show("确定要删除选中行的数据吗？",
@@ -359,7 +359,7 @@ namespace EleInvoicePrint
 			    				MessageBoxButtons.YesNo,
 			    				MessageBoxIcon.Warning)== DialogResult.No)
 			{
-				StopUserProdCodeOpeTis();
+				StopUserProdCodeOpTip();
 				return;
 			}
 			DataSet userProdCodeRecordSet = new DataSet();
@@ -402,7 +402,7 @@ namespace EleInvoicePrint
 			{
 				userProdCodeRecordSet.Dispose();
 			}
-			StopUserProdCodeOpeTis();
+			StopUserProdCodeOpTip();
 		}
 
 		/// <summary>
@@ -431,7 +431,7 @@ namespace EleInvoicePrint
 		    else
 		    {
 		    	ofg.Dispose();
-				StopUserProdCodeOpeTis();
+				StopUserProdCodeOpTip();
 		    	ofg.Dispose();
 		    	if(InputUserProdCodeBgWorker != null)
 		    	{
@@ -669,7 +669,7 @@ namespace EleInvoicePrint
 					                    "导入提示",
 					                    MessageBoxButtons.OK,
 					                    MessageBoxIcon.Error);
-					StopUserProdCodeOpeTis();
+					StopUserProdCodeOpTip();
 					InputUserProdCodeBgWorker.CancelAsync(); 
 				}
     		}
@@ -684,7 +684,7 @@ namespace EleInvoicePrint
     			{
     				MessageBox.Show(ex.Message, "导入提示", 
 				        MessageBoxButtons.OK, MessageBoxIcon.Error);
-    				StopUserProdCodeOpeTis();
+    				StopUserProdCodeOpTip();
 					InputUserProdCodeBgWorker.CancelAsync(); 
     				return;
     			}
@@ -707,7 +707,7 @@ namespace EleInvoicePrint
     					MessageBox.Show("导入失败\r\n" + ex.Message,"导入提示", 
 				           MessageBoxButtons.OK, MessageBoxIcon.Error);
     				}
-    				StopUserProdCodeOpeTis();
+    				StopUserProdCodeOpTip();
 					InputUserProdCodeBgWorker.CancelAsync(); 
     				return;
     			}
@@ -717,7 +717,7 @@ namespace EleInvoicePrint
     				MessageBox.Show("未导入有效数据！\r\n请检查文件是否存在有效的商品编码信息！",
     				                 "导入提示", 
 			           					MessageBoxButtons.OK, MessageBoxIcon.Error);
-    				StopUserProdCodeOpeTis();
+    				StopUserProdCodeOpTip();
     				return;
     			}
     			if(dt.Columns.Count != 8 //验证列数是否为8列
@@ -736,7 +736,7 @@ namespace EleInvoicePrint
     				                +"第8列为“税收编码”",
     				                 "导入提示", 
 			           					MessageBoxButtons.OK, MessageBoxIcon.Error);
-    				StopUserProdCodeOpeTis();
+    				StopUserProdCodeOpTip();
 					InputUserProdCodeBgWorker.CancelAsync(); 
     				return;
 				}
@@ -822,7 +822,7 @@ namespace EleInvoicePrint
 			    				MessageBoxButtons.OK,
 			    				MessageBoxIcon.Warning);
 		    }
-			StopUserProdCodeOpeTis();
+			StopUserProdCodeOpTip();
 			
 			InputUserProdCodeBgWorker.CancelAsync(); 
 		}
