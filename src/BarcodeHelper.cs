@@ -12,7 +12,7 @@ namespace DemoQrCode
         /// <summary>
         /// 生成指定宽度和高度的二维码
         /// </summary>
-        public static Bitmap Generate1(string text, int width, int height)
+        public static Bitmap Generate(string text, int width, int height)
         {
             BarcodeWriter writer = new BarcodeWriter();
             writer.Format = BarcodeFormat.QR_CODE;

@@ -61,10 +61,9 @@ namespace EleInvoicePrint
             getSoftAuth.Parent = null;
             string qqweb = "http://wpa.qq.com/msgrd?v=3&uin=12345678&site=qq&menu=yes";
             //BarcodeHelper.Generate() 方法生成指定宽度和高度的二维码，返回 Bitmap类型的二维码图片
-            BarcodeHelper bc = new BarcodeHelper();
-            pictureBox3.Image = BarcodeHelper.Generate1(qqweb, pictureBox3.Width, pictureBox3.Height);
+            pictureBox3.Image = BarcodeHelper.Generate(qqweb, pictureBox3.Width, pictureBox3.Height);
             qqweb = "http://weixin.qq.com/r/exampleAccount000000";
-            wxgzh_pb.Image = BarcodeHelper.Generate1(qqweb, wxgzh_pb.Width, wxgzh_pb.Height);
+            wxgzh_pb.Image = BarcodeHelper.Generate(qqweb, wxgzh_pb.Width, wxgzh_pb.Height);
 
             //错误日志清空
             Int64 fileLen = 0;
